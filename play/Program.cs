@@ -48,8 +48,8 @@ public class Host
             end.total_time_txt = Add<Text>("total time", end.gameObject);
             end.gameObject.AddComponent<AudioSource>();
             end.NextLevel = new GameObject("next level", end.gameObject);
-            end.mouseClick = new AudioClip("click");
-            end.navigation = new AudioClip("navigation");
+            end.mouseClick = new AudioClip("click", 0.3f);
+            end.navigation = new AudioClip("navigation", 0.5f);
         }
         if (scene != "bgfractions_add_on_numberline")
         {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 public class endScreenManager_add_fractions_on_numberline : MonoBehaviour {
 
@@ -35,28 +36,34 @@ public class endScreenManager_add_fractions_on_numberline : MonoBehaviour {
 		if (bgManager_add_fractions_on_numberline.CurrentLevel == 3) {
 			bgManager_add_fractions_on_numberline.CurrentLevel = 0;
 		}
-		Application.LoadLevel("bgfractions_add_on_numberline");
 		// The click sound plays only while the speaker toggle is off.
 		if (!speaker_and_music_Controller_Script_faonadd.speakerHit) {
 			source.PlayOneShot(mouseClick, 1f);
 		}
+		StartCoroutine(loadAfter(mouseClick, "bgfractions_add_on_numberline"));
 		
 	}
 
 	public void onBackButtonClicked() {
-		Application.LoadLevel ("Main");
 		if (!speaker_and_music_Controller_Script_faonadd.speakerHit) {
 			source.PlayOneShot(navigation, 1f);
 		}
+		StartCoroutine(loadAfter(navigation, "Main"));
 	}
 
 	public void onNextLevelClicked() {
 		// CurrentLevel is static, so the new value survives the scene load.
 		bgManager_add_fractions_on_numberline.CurrentLevel++;
-		Application.LoadLevel ("bgfractions_add_on_numberline");
 		if (!speaker_and_music_Controller_Script_faonadd.speakerHit) {
 			source.PlayOneShot(mouseClick, 1f);
 		}
+		StartCoroutine(loadAfter(mouseClick, "bgfractions_add_on_numberline"));
+	}
+
+	// Loads the level once the sound has played, as the scene change would cut it off.
+	IEnumerator loadAfter (AudioClip sound, string level) {
+		yield return new WaitForSeconds(speaker_and_music_Controller_Script_faonadd.speakerHit ? 0 : sound.length);
+		Application.LoadLevel (level);
 	}
 
 	void Update (){

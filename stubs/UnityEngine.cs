@@ -89,7 +89,7 @@ namespace UnityEngine
     }
 
     public record WaitForSeconds(float seconds);
-    public record AudioClip(string name);
+    public record AudioClip(string name, float length = 0);
     public record Sprite(string name);
 
     public static class Time { public static float time; }
@@ -126,6 +126,7 @@ namespace UnityEngine
         {
             loadedLevelName = name;
             GameObject.scene.Clear();
+            AudioSource.played.Clear();
             build(name);
             List<GameObject> loaded = GameObject.scene.ToList();
             loaded.ForEach(o => o.SendMessage("Awake"));
@@ -137,10 +138,11 @@ namespace UnityEngine
 
     public class AudioSource : Component
     {
-        // The clips played since the host last cleared it, since a console has no sound.
+        // The clips heard since the host last cleared it, since a console has no sound; a scene load
+        // cuts them off, and an unloaded source is silent.
         public static List<string> played = new();
         public bool isPlaying;
-        public void PlayOneShot(AudioClip clip, float volume) => played.Add(clip.name);
+        public void PlayOneShot(AudioClip clip, float volume) { if (GameObject.scene.Contains(gameObject)) played.Add(clip.name); }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
     }

@@ -114,18 +114,23 @@ public class GameTests
         Solve();
         Assert.True(Host.Shows("next level"));
         host.Run("next");
+        Assert.Equal(new[] { "click" }, AudioSource.played);
+        host.Run("wait");
         Assert.Equal(1, bgManager_add_fractions_on_numberline.CurrentLevel);
         Assert.NotNull(Game);
         bgManager_add_fractions_on_numberline.CurrentLevel = 3;
         Solve();
         Assert.False(Host.Shows("next level"));
         host.Run("again");
+        host.Run("wait");
         Assert.Equal(0, bgManager_add_fractions_on_numberline.CurrentLevel);
         Solve();
         host.Run("escape");
         Assert.NotNull(Game);
         Solve();
         host.Run("back");
+        Assert.Equal(new[] { "navigation" }, AudioSource.played);
+        host.Run("wait");
         Assert.Equal("Main", Application.loadedLevelName);
     }
 
