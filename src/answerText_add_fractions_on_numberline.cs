@@ -57,8 +57,6 @@ public class answerText_add_fractions_on_numberline : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Vector3 curScreenPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPosition.z));
-
                 // Keeping the tile's screen depth makes later ScreenToWorldPoint calls land on the
                 // tile's own plane rather than at the camera.
                 screenPosition = Camera.main.WorldToScreenPoint(transform.position);
@@ -79,8 +77,6 @@ public class answerText_add_fractions_on_numberline : MonoBehaviour
     {
         if (this.gameObject.tag != "Finish" && GameInstance.helpSet == false)
         {
-            Vector3 curScreenPoint = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
-
             Vector3 curPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPosition.z);
 
             Vector3 curPoint = Camera.main.ScreenToWorldPoint(curPosition) + offset;
