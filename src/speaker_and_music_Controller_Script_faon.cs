@@ -43,7 +43,6 @@ using UnityEngine; using System.Collections; using System.Collections.Generic; u
 			button.gameObject.GetComponent<Image>().sprite= right_speaker;
 			speaker_and_music_Controller_Script_faonadd.speakerHit = false;
 			speakerHit=false;
-			speakerHit=false;
 		}
 	}
 
@@ -58,7 +57,6 @@ using UnityEngine; using System.Collections; using System.Collections.Generic; u
 			button.gameObject.GetComponent<Image>().sprite= wrong_music;
 			music_hit =true;
 			speaker_and_music_Controller_Script_faonadd.music_hit =true;
-			music_hit = true;
 			Debug.Log("stop wrong sym");
 
 			// Finds the object named "music" on every click; this throws if it is absent or lacks
@@ -75,7 +73,6 @@ using UnityEngine; using System.Collections; using System.Collections.Generic; u
 			button.gameObject.GetComponent<Image>().sprite= right_music;
 			music_hit = false;
 			speaker_and_music_Controller_Script_faonadd.music_hit =false;
-			music_hit = false;
 
 			musicplay = GameObject.Find("music").GetComponent<MusicController_fractions_on_numberline>();
 			
