@@ -13,7 +13,7 @@ public class endScreenManager_add_fractions_on_numberline : MonoBehaviour {
 	public AudioClip navigation;
 	public GameObject NextLevel;
 
-	public bgManager_add_fractions_on_numberline talkHits1;
+	public bgManager_add_fractions_on_numberline bgManager;
 	public Sprite speaker,speaker_in,music,music_in;
 
 	public static bool musicHit;
